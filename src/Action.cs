@@ -1,0 +1,9 @@
+using System;
+
+[Serializable]
+public enum Action
+{
+    Stand = 0,
+    Crouch = 1,
+    Prone = 2
+}

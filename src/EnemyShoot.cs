@@ -1,0 +1,8 @@
+using UnityEngine;
+   
+public class EnemyShoot : MonoBehaviour {
+   
+	public void Main() {
+
+	}
+}

@@ -1,0 +1,10 @@
+using System;
+
+[Serializable]
+public enum FPSMovementTransferOnJump
+{
+    None = 0,
+    InitTransfer = 1,
+    PermaTransfer = 2,
+    PermaLocked = 3
+}

@@ -1,0 +1,19 @@
+using UnityEngine;
+
+public class Medicine : MonoBehaviour {
+	private GameObject player;
+	// Use this for initialization
+	public void Start () {
+		player = GameObject.FindWithTag ("Player");
+	}
+
+	public void OnTriggerEnter(Collider other)
+	{ 
+		if (other.gameObject.tag == "Player") { 
+			((PlayerHealth) other.gameObject.GetComponent(typeof(PlayerHealth))).Medicine();
+			Destroy(this.gameObject);
+		}
+	}
+
+	public void Main(){}
+}

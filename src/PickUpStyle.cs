@@ -1,0 +1,8 @@
+using System;
+
+[Serializable]
+public enum PickUpStyle
+{
+    Replace = 0,
+    Add = 1
+}
