@@ -5,5 +5,11 @@ public class TankDestroyed : MonoBehaviour {
 	public GameObject body_2;
 	public Material mat;
 
+	public void ChangeMaterial()
+	{
+		body_1.renderer.material = mat;
+		body_2.renderer.material = mat;
+	}
+
 	public void Main(){}
 }
