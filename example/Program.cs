@@ -24,12 +24,13 @@ public static class Host
         Console.WriteLine("scene " + Application.loadedLevelName);
     }
 
-    public static void Run(string line)
+    // Returns the sounds heard while the command ran.
+    public static List<string> Run(string line)
     {
         var words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
         var loads = Engine.loads;
         var target = words.Length > 1 ? GameObject.Find(words[1]) : null;
-        if (words.Length == 0) return;
+        if (words.Length == 0) return new List<string>();
         if (words.Length > 1 && words[0] != "wait" && !target) Console.WriteLine("no active object " + words[1]);
         else if (words[0] == "click")
         {
@@ -60,10 +61,13 @@ public static class Host
         }
         else if (words[0] == "show") Show();
         else Console.WriteLine(Help);
-        foreach (var sound in AudioSource.played) Console.WriteLine("sound " + sound);
+        if (Engine.loads != loads) Engine.Frame();
+        var heard = AudioSource.played.ToList();
         AudioSource.played.Clear();
+        heard.ForEach(sound => Console.WriteLine("sound " + sound));
         if (Engine.loads != loads) Console.WriteLine("scene " + Application.loadedLevelName);
         if (Application.quit) Console.WriteLine("quit");
+        return heard;
     }
 
     // The active objects' images, texts, sprites, materials and animations, then the state around them.
@@ -79,7 +83,7 @@ public static class Host
             if (g.GetComponent<GUIText>() is GUIText text && text.text != "") seen.Add($"text \"{text.text}\"");
             if (g.renderer is SpriteRenderer sprite) seen.Add("sprite " + (sprite.sprite ? sprite.sprite.name : "none"));
             else if (g.renderer is Renderer renderer) seen.Add("material " + renderer.material);
-            if (g.GetComponent<Animation>() is Animation animation) seen.Add("animation " + animation.playing);
+            if (g.GetComponent<Animation>() is { playing: not null } animation) seen.Add("animation " + animation.playing);
             if (g.tag is "Enemy" or "Player" or "Enemybullet") seen.Add("at " + g.transform.position);
             if (g.GetComponent<AdMobNorreRixController>() is { asked.Count: > 0 } ads) seen.Add("ads asked " + string.Join(" ", ads.asked));
             if (seen.Count > 0) Console.WriteLine($"  {g.name}: {string.Join(", ", seen)}");
