@@ -60,11 +60,8 @@ public class CrouchScript : MonoBehaviour
 		ActionForButton();
 	}
 
-	/// <summary>
-	/// This runs on every release and always sets IsCrouch to true, whichever state the flag is in.
-	/// </summary>
 	public virtual void  ActionForButton ()
 	{
-		PlayerFPSInput.IsCrouch = true;
+		PlayerFPSInput.IsCrouch = CrouchTextureFlag == 0;
 	}
 }

@@ -74,7 +74,7 @@ public class WaveManager : MonoBehaviour
 
 	public IEnumerator AllEnemiesDied()
 	{
-	
+		spawnenable = false;
 		yield return new WaitForSeconds (.5f);
 		ActionToPerformAfterWaveOver(true);
 
@@ -91,7 +91,7 @@ public class WaveManager : MonoBehaviour
 
 	}
 
-	public void SetObjects(bool val)
+	public void SetOnlyPlayingObjects(bool val)
 	{
 		player.SetActive (val);
 		controls.SetActive (val);
@@ -108,7 +108,7 @@ public class WaveManager : MonoBehaviour
 
 		Debug.Log (Waves.Length);
 
-		Waves [WaveNum-1].SetActive (true);
+		Waves [WaveNum].SetActive (true);
 
 		spawnenable = true;
 
@@ -116,7 +116,7 @@ public class WaveManager : MonoBehaviour
 	
 	public void OnCompleteAction()
 	{
-		if(WaveNum + 1<= TotalWaves)
+		if(WaveNum + 1 < TotalWaves)
 			NextWave();
 	}
 

@@ -84,7 +84,7 @@ public class WaveManagerByCalbetix : MonoBehaviour
     {
         CallUpdate = false;
         WavesArray[CompletedWavesCount].SetActive(false);
-        Text.text = RuntimeServices.op_Addition(" Wave Completed\t", CompletedWavesCount);
+        Text.text = RuntimeServices.op_Addition(" Wave Completed\t", CompletedWavesCount + 1);
         Destroy(WavesArray[CompletedWavesCount]);
         CompletedWavesCount++;
         if (CompletedWavesCount == 4)
