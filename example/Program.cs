@@ -22,6 +22,15 @@ public static class Host
         Engine.Load(scene);
         Engine.Frame();
         Console.WriteLine("scene " + Application.loadedLevelName);
+        Heard();
+    }
+
+    static List<string> Heard()
+    {
+        var heard = AudioSource.played.ToList();
+        AudioSource.played.Clear();
+        heard.ForEach(sound => Console.WriteLine("sound " + sound));
+        return heard;
     }
 
     // Returns the sounds heard while the command ran.
@@ -62,9 +71,7 @@ public static class Host
         else if (words[0] == "show") Show();
         else Console.WriteLine(Help);
         if (Engine.loads != loads) Engine.Frame();
-        var heard = AudioSource.played.ToList();
-        AudioSource.played.Clear();
-        heard.ForEach(sound => Console.WriteLine("sound " + sound));
+        var heard = Heard();
         if (Engine.loads != loads) Console.WriteLine("scene " + Application.loadedLevelName);
         if (Application.quit) Console.WriteLine("quit");
         return heard;
