@@ -93,7 +93,9 @@ public static class Host
             if (g.GetComponent<Animation>() is { playing: not null } animation) seen.Add("animation " + animation.playing);
             if (g.tag is "Enemy" or "Player" or "Enemybullet") seen.Add("at " + g.transform.position);
             if (g.GetComponent<AdMobNorreRixController>() is { asked.Count: > 0 } ads) seen.Add("ads asked " + string.Join(" ", ads.asked));
-            if (seen.Count > 0) Console.WriteLine($"  {g.name}: {string.Join(", ", seen)}");
+            var indent = "  ";
+            for (var t = g.transform.parent; t is not null; t = t.parent) indent += "  ";
+            if (seen.Count > 0) Console.WriteLine($"{indent}{g.name}: {string.Join(", ", seen)}");
         }
         foreach (var (rect, texture) in GUI.drawn) Console.WriteLine($"  drawn {texture} at {rect}");
         Console.WriteLine("  prefs " + string.Join(", ", PlayerPrefs.values.Select(p => p.Key + "=" + p.Value)));

@@ -168,6 +168,7 @@ public static class Scenes
         var bullet = Bullet();
         var explosion = Obj("Explosion", active: false);
         Add<SM_destroyThisTimed>(explosion).destroyTime = 2;
+        Add<Renderer>(explosion).material.name = "Fire";
 
         var waves = Enumerable.Range(1, 4).Select(i => Obj("Wave" + i, active: false)).ToArray();
         var runner = Enemy("Runner", waves[0], 4, 14, player, bullet).GetComponent<EnemyAnimationController>();
