@@ -13,7 +13,9 @@ public static class Host
     {
         Start(args.Length > 0 ? args[0] : "_LiveScene");
         Console.WriteLine(Help);
-        for (string line; !Application.quit && (line = Console.ReadLine()) != null && line.Trim() != "quit";) Run(line);
+        for (string line; !Application.quit && (line = Console.ReadLine()) != null && line.Trim() != "quit";)
+            try { Run(line); }
+            catch (Exception e) when (e is FormatException or ArgumentException or IndexOutOfRangeException) { Console.WriteLine(Help); }
     }
 
     public static void Start(string scene)

@@ -88,7 +88,7 @@ namespace UnityEngine
         public Rigidbody rigidbody => GetComponent<Rigidbody>();
         public Renderer renderer => GetComponent<Renderer>();
         public bool activeInHierarchy => activeSelf && (transform.parent is null || transform.parent.gameObject.activeInHierarchy);
-        public bool active { get => activeInHierarchy; set => SetActive(value); }
+        public bool active => activeInHierarchy;
 
         // Awake runs when an object first becomes active, for it and its children.
         public void SetActive(bool value)
@@ -144,7 +144,6 @@ namespace UnityEngine
         public AudioSource audio => GetComponent<AudioSource>();
         public Component GetComponent(Type type) => gameObject.GetComponent(type);
         public T GetComponent<T>() => gameObject.GetComponent<T>();
-        public Component GetComponentInChildren(Type type) => gameObject.GetComponentInChildren(type);
         public void SendMessage(string method, object value = null) => gameObject.SendMessage(method, value);
         public void SendMessageUpwards(string method, object value, SendMessageOptions options)
         {

@@ -97,7 +97,7 @@ namespace UnityEngine
         public static void Quit() => quit = true;
     }
 
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public enum TouchPhase { Began, Stationary, Ended }
 
     public struct Touch
     {
@@ -169,7 +169,7 @@ namespace UnityEngine
         public static float volume = 1;
     }
 
-    public enum WrapMode { Default, Once, Loop }
+    public enum WrapMode { Default, Once }
 
     public class AnimationState
     {
