@@ -1,7 +1,6 @@
 using UnityEngine;
 
 public class PauseTextureontroller : MonoBehaviour {
-	public GUITexture BtnGuiTexture;
 	public Texture2D onNorml;
 	public Texture2D onClick;
 	public Texture2D offNorml;
