@@ -15,7 +15,7 @@ public static class Host
         Console.WriteLine(Help);
         for (string line; !Application.quit && (line = Console.ReadLine()) != null && line.Trim() != "quit";)
             try { Run(line); }
-            catch (Exception e) when (e is FormatException or ArgumentException or IndexOutOfRangeException) { Console.WriteLine(Help); }
+            catch (Exception e) when (e is FormatException or ArgumentException or IndexOutOfRangeException or NullReferenceException) { Console.WriteLine(Help); }
     }
 
     public static void Start(string scene)
