@@ -50,7 +50,7 @@ public class EnemySpawning : MonoBehaviour
 			} else if (enemy.Length <= 0 && PlayerDied != true && Count < NoOfEnemies) {
 				TempSpawnTimeStorage = SpawnRecursiveTime;
 				SpawnRecursiveTime = 0;
-				StartCoroutine (WaveComplete ());
+				SpawnEnemies ();
 			}
 			
 			if (PlayerHealth.health <= 0) {

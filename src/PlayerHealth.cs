@@ -51,7 +51,7 @@ public class PlayerHealth : MonoBehaviour
             this.audio.clip = this.PlayerDieSound;
             this.audio.Play();
         }
-		else if (health < 0) {
+		if (health < 0) {
 			PlayerDie ();
 		}
 	}

@@ -29,6 +29,8 @@ public class TextureButtonControllerLevelScene : MonoBehaviour
         if (ButtonName.Equals("Level1"))
         {
             PlayerPrefs.SetInt("PlayerLevel", 1);
+            PlayerPrefs.SetInt("PlayerDamage", 2);
+            PlayerPrefs.SetFloat("EnemyBulletRandomRange", 0.03f);
             Description.texture = DescriptionTextArray[0];
         }
         

@@ -11,7 +11,7 @@ public class TextureButtonControllerMainMenu : MonoBehaviour
     public Texture2D onClick;
     [NonSerialized]
     [HideInInspector]
-    public static int ButtonTextureFlag = 1;
+    public int ButtonTextureFlag = 1;
     private MainMenuScript MainMenuScriptRef;
     public Texture2D offNorml;
     public Texture2D offClick;

@@ -20,8 +20,10 @@ public class MenuTests
     public void VolumeButtonMutesThenUnmutes()
     {
         Start("_LiveScene");
+        Run("click PlayButton", "click Back");
         Assert.Contains("ButtonClick", Run("click VolumeButton"));
         Assert.Equal((0, 0f), (PlayerPrefs.GetInt("MusicState"), AudioListener.volume));
+        Assert.Equal("offNorml", Image("VolumeButton"));
         Run("click VolumeButton");
         Assert.Equal((1, 1f), (PlayerPrefs.GetInt("MusicState"), AudioListener.volume));
     }
@@ -100,6 +102,11 @@ public class MenuTests
         Run("click PlayButton", "click Level4", "click Play");
         Assert.Equal(20, PlayerPrefs.GetInt("PlayerDamage"));
         Assert.Equal("_GamePlaySceneNightMode", Application.loadedLevelName);
+
+        Host.Start("_LiveScene");
+        Run("click PlayButton", "click Play");
+        Assert.Equal((2, 0.03f), (PlayerPrefs.GetInt("PlayerDamage"), PlayerPrefs.GetFloat("EnemyBulletRandomRange")));
+        Assert.Equal("_GamePlayScene1", Application.loadedLevelName);
     }
 
     [Fact]

@@ -34,6 +34,17 @@ public class OtherScenesTests
     }
 
     [Fact]
+    public void EnemiesKilledBeforeTheWaveHasSpawnedDoNotCompleteIt()
+    {
+        Start("D_Scene1-GamePlay");
+        Run("wait 0.1");
+        KillSpawned();
+        Run("wait 4.5");
+        Assert.Equal("", Text("WaveText"));
+        Assert.Equal(new[] { 0f, 4 }, Spawned().Select(e => e.transform.position.x));
+    }
+
+    [Fact]
     public void DeadPlayerSeesMissionFailedAndTheSceneReloads()
     {
         Start("D_Scene1-GamePlay");
