@@ -143,8 +143,7 @@ public class Enemy : MonoBehaviour
 
 	public IEnumerator FireBullet()
 	{
-		Transform RayPoint = null;
-		RayPoint = gameObject.transform.FindChild ("RayPoint");
+		Transform RayPoint = gameObject.transform.FindChild ("RayPoint");
 
 		Instantiate (bullet, RayPoint.position + (playerPosition.position - RayPoint.position).normalized, RayPoint.rotation);
 
@@ -207,8 +206,7 @@ public class Enemy : MonoBehaviour
 		gameObject.tag = string.Empty;
 		((Enemy) this.gameObject.GetComponent(typeof(Enemy))).enabled = false;
 		((TankDestroyed) this.gameObject.GetComponent(typeof(TankDestroyed))).ChangeMaterial();
-		LookTowards looktowards = null;
-		looktowards = (LookTowards)this.gameObject.GetComponentInChildren(typeof(LookTowards));
+		LookTowards looktowards = (LookTowards)this.gameObject.GetComponentInChildren(typeof(LookTowards));
 		looktowards.StopLooking();
 	
 	}
@@ -369,14 +367,7 @@ public class EnemyRaycaster : MonoBehaviour
 	
 	public void MoveRay ()
 	{
-		Vector3 fwd = new Vector3();
-		fwd = target.transform.position - transform.position;
-
-
-
-
-		Vector3 ellipse = new Vector3();
-		ellipse = new Vector3(transform.position.x,transform.position.y,transform.position.z);
+		Vector3 fwd = target.transform.position - transform.position;
 
 		if (Physics.Raycast (transform.position, fwd, out hitt, 2000, layerMask)) {
 

@@ -12,8 +12,7 @@ public class EnemyBullet : MonoBehaviour {
 	    	
 	    	// A missing key reads as 0, so there is no spread.
 	    	Range = PlayerPrefs.GetFloat ("EnemyBulletRandomRange");
-	        GameObject target0 = GameObject.FindGameObjectWithTag("Player");
-	        player = target0.transform;
+	        player = GameObject.FindGameObjectWithTag("Player").transform;
 			Vector3 target1 = new Vector3(player.position.x +  UnityEngine.Random.Range(-Range, Range), player.position.y + UnityEngine.Random.Range(-Range, Range), player.position.z + UnityEngine.Random.Range(-Range, Range));
 	        // Nudges the bullet at most step * deltaTime toward a point up to Range off the player
 	        // on each axis; it does not turn it.
