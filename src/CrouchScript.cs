@@ -17,7 +17,7 @@ public class CrouchScript : MonoBehaviour
 	public FPSinput PlayerFPSInput;
 	public virtual void  Awake ()
 	{
-		PlayerFPSInput =(FPSinput) GameObject.FindGameObjectWithTag("Player").GetComponent(typeof(FPSinput));
+		PlayerFPSInput = GameObject.FindGameObjectWithTag("Player").GetComponent<FPSinput>();
 		// Awake resets the shared flag, so after a reload the button starts with the "on" images.
 		CrouchTextureFlag = 1;
 		if (CrouchTextureFlag == 1)

@@ -41,7 +41,7 @@ public class Enemy : MonoBehaviour
 
 	public void Awake()
 	{
-		animController = (EnemyAnimationController) GetComponent (typeof(EnemyAnimationController));
+		animController = GetComponent<EnemyAnimationController> ();
 	}
 
 	// Use this for initialization
@@ -204,8 +204,8 @@ public class Enemy : MonoBehaviour
 	{
 		Instantiate(tankExplsoion,transform.position,transform.rotation);
 		gameObject.tag = string.Empty;
-		((Enemy) this.gameObject.GetComponent(typeof(Enemy))).enabled = false;
-		((TankDestroyed) this.gameObject.GetComponent(typeof(TankDestroyed))).ChangeMaterial();
+		this.gameObject.GetComponent<Enemy>().enabled = false;
+		this.gameObject.GetComponent<TankDestroyed>().ChangeMaterial();
 		LookTowards looktowards = (LookTowards)this.gameObject.GetComponentInChildren(typeof(LookTowards));
 		looktowards.StopLooking();
 	

@@ -27,7 +27,7 @@ public class EnemyBullet : MonoBehaviour {
 	    }
 	    void OnCollisionEnter (Collision other){
 	        if (other.gameObject.tag == "Player"){
-	            PlayerHealth playerHealth = (PlayerHealth)other.gameObject.GetComponent(typeof(PlayerHealth));
+	            PlayerHealth playerHealth = other.gameObject.GetComponent<PlayerHealth>();
 	            playerHealth.SendMessage("Damage", PlayerPrefs.GetInt("PlayerDamage"));
 	            DestroyBullet();
 	        } 

@@ -13,7 +13,7 @@ public class EnemyMovementWithWaveManager : MonoBehaviour
 	/// </summary>
 	public virtual void  Start ()
 	{
-		LookTowardsRef = (LookTowards)this.gameObject.GetComponent (typeof(LookTowards));
+		LookTowardsRef = this.gameObject.GetComponent<LookTowards> ();
 		this.Speed *= Time.deltaTime;
 		EnemyStatus = false;
 	}

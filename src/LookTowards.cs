@@ -17,7 +17,7 @@ public class LookTowards : MonoBehaviour {
 
 	public void StopLooking()
 	{
-		((LookTowards) this.gameObject.GetComponent(typeof(LookTowards))).enabled = false;
+		this.gameObject.GetComponent<LookTowards>().enabled = false;
 		Debug.Log("Stopped");
 	}
 

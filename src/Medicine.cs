@@ -10,7 +10,7 @@ public class Medicine : MonoBehaviour {
 	public void OnTriggerEnter(Collider other)
 	{ 
 		if (other.gameObject.tag == "Player") { 
-			((PlayerHealth) other.gameObject.GetComponent(typeof(PlayerHealth))).Medicine();
+			other.gameObject.GetComponent<PlayerHealth>().Medicine();
 			Destroy(this.gameObject);
 		}
 	}

@@ -19,7 +19,7 @@ public class PlayerHealth : MonoBehaviour
 	// Use this for initialization
 	public void Start()
 	{
-		((GUITexture) this.healthBar.gameObject.GetComponent(typeof(GUITexture))).guiTexture.texture = this.healthBarList[9];
+		this.healthBar.GetComponent<GUITexture>().texture = this.healthBarList[9];
 	}
 	
 	// Update is called once per frame
@@ -28,7 +28,7 @@ public class PlayerHealth : MonoBehaviour
 		if (PlayerHealth.health > 0)
 			ChangeHealthbarImage();
 		else
-			((GUITexture) this.healthBar.gameObject.GetComponent(typeof(GUITexture))).guiTexture.texture = this.healthBarList[0];
+			this.healthBar.GetComponent<GUITexture>().texture = this.healthBarList[0];
 	}
 
 	public void  ChangeHealthbarImage()
@@ -37,7 +37,7 @@ public class PlayerHealth : MonoBehaviour
 			health1 = health1.Remove(health1.Length - 1);
 			if (health1.Length == 0)
 				health1 = "0";
-			((GUITexture) this.healthBar.gameObject.GetComponent(typeof(GUITexture))).guiTexture.texture = this.healthBarList[int.Parse(health1)];
+			this.healthBar.GetComponent<GUITexture>().texture = this.healthBarList[int.Parse(health1)];
 	}
 
 	public void  Damage(int damageAmount)

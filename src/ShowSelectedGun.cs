@@ -23,17 +23,17 @@ public class ShowSelectedGun : MonoBehaviour {
 	public void Update () {
 		if (weaponManager.index == 0) {
 
-			((GUITexture) this.GunDisplay.gameObject.GetComponent(typeof(GUITexture))).guiTexture.texture = this.Weapon0;
+			this.GunDisplay.GetComponent<GUITexture>().texture = this.Weapon0;
 
             this.GunDisplay.gameObject.transform.localScale = new Vector3(0.04573914f, 0.04009885f, 1.590164f);
 
 		}
 		if (weaponManager.index == 1) {
-			((GUITexture) this.GunDisplay.gameObject.GetComponent(typeof(GUITexture))).guiTexture.texture = this.Weapon1;
+			this.GunDisplay.GetComponent<GUITexture>().texture = this.Weapon1;
             this.GunDisplay.gameObject.transform.localScale = new Vector3(0.06198259f, 0.04009885f, 1.590164f);
 		}
 		if (weaponManager.index == 2) {
-			((GUITexture) this.GunDisplay.gameObject.GetComponent(typeof(GUITexture))).guiTexture.texture = this.Weapon2;
+			this.GunDisplay.GetComponent<GUITexture>().texture = this.Weapon2;
             this.GunDisplay.gameObject.transform.localScale = new Vector3(0.06051688f, 0.04009885f, 1.590164f);
 		}
 	}

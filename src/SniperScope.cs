@@ -8,7 +8,7 @@ public class SniperScope : MonoBehaviour {
 		/// <summary>
 		/// WeaponScript must sit on this same GameObject.
 		/// </summary>
-		void  Awake (){weapScript = ((WeaponScript)(this.gameObject.GetComponent(typeof(WeaponScript))));
+		void  Awake (){weapScript = this.gameObject.GetComponent<WeaponScript>();
 		}
 		
 	

@@ -45,7 +45,7 @@ public class TextureButtonController : MonoBehaviour
         }
         else if (ButtonName.Equals("Replay"))
         {
-            PauseTextureontroller.@Pause = false;
+            PauseTextureontroller.Pause = false;
             Time.timeScale = 1;
             PlayerHealth.health = 100;
             yield return new WaitForSeconds(2);

@@ -50,7 +50,7 @@ public class WaveManagerByCalbetix : MonoBehaviour
                 Timer = Time.time;
                 Once = false;
             }
-            if (!PauseTextureontroller.@Pause && StartTime && !TimeOver)
+            if (!PauseTextureontroller.Pause && StartTime && !TimeOver)
             {
                 float diffTime = Time.time - Timer;
                 diffTime = Mathf.Abs(diffTime - TotalTime);

@@ -142,7 +142,6 @@ namespace UnityEngine
         public Transform transform => gameObject.transform;
         public GUITexture guiTexture => GetComponent<GUITexture>();
         public AudioSource audio => GetComponent<AudioSource>();
-        public Component GetComponent(Type type) => gameObject.GetComponent(type);
         public T GetComponent<T>() => gameObject.GetComponent<T>();
         public void SendMessage(string method, object value = null) => gameObject.SendMessage(method, value);
         public void SendMessageUpwards(string method, object value, SendMessageOptions options)
