@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 public class EnemyBullet : MonoBehaviour {
@@ -13,11 +12,11 @@ public class EnemyBullet : MonoBehaviour {
 	    	// A missing key reads as 0, so there is no spread.
 	    	Range = PlayerPrefs.GetFloat ("EnemyBulletRandomRange");
 	        player = GameObject.FindGameObjectWithTag("Player").transform;
-			Vector3 target1 = new Vector3(player.position.x +  UnityEngine.Random.Range(-Range, Range), player.position.y + UnityEngine.Random.Range(-Range, Range), player.position.z + UnityEngine.Random.Range(-Range, Range));
+			Vector3 target1 = new Vector3(player.position.x +  Random.Range(-Range, Range), player.position.y + Random.Range(-Range, Range), player.position.z + Random.Range(-Range, Range));
 	        // Nudges the bullet at most step * deltaTime toward a point up to Range off the player
 	        // on each axis; it does not turn it.
 	        transform.position = Vector3.MoveTowards(transform.position, target1, step * Time.deltaTime);
-	        UnityEngine.Object.Destroy(gameObject, 10);
+	        Destroy(gameObject, 10);
 	    }
 	    void  Update (){if (!(stopBullet)) {
 	                // This is reset every frame, so the speed stays at step along the bullet's
@@ -33,11 +32,11 @@ public class EnemyBullet : MonoBehaviour {
 	        } 
 	        else {
 	        	stopBullet = true;
-	            UnityEngine.Object.Destroy(gameObject);
+	            Destroy(gameObject);
 	        }
 	    }
 	    void  DestroyBullet (){
-	        UnityEngine.Object.Destroy(gameObject);
+	        Destroy(gameObject);
 		}
 	    
 	    void Main (){

@@ -20,7 +20,7 @@ public class SniperScope : MonoBehaviour {
 			// if scoped
 	        if (weapScript.aimed) {
 				//draw scope texture
-	            UnityEngine.GUI.DrawTexture(new Rect(UnityEngine.Screen.width / 2 - (UnityEngine.Screen.height * 1.35f / 2), UnityEngine.Screen.height / 2 - UnityEngine.Screen.height / 2, UnityEngine.Screen.height * 1.35f, UnityEngine.Screen.height), scopeTexture);
+	            GUI.DrawTexture(new Rect(Screen.width / 2 - (Screen.height * 1.35f / 2), Screen.height / 2 - Screen.height / 2, Screen.height * 1.35f, Screen.height), scopeTexture);
 				//for each object that must be deactivated while scoped (e.g. reticle)
 	            for (int i = 0; i < objectsToDeactivate.Length; i++) {
 				//deactivate
