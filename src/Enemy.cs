@@ -175,9 +175,9 @@ public class Enemy : MonoBehaviour
 		Destroy (gameObject, dieInTime);
 
         GameObject[] bullets = GameObject.FindGameObjectsWithTag("Enemybullet");
-        foreach (GameObject bu in bullets)
+        foreach (GameObject enemyBullet in bullets)
         {
-            Destroy(bu);
+            Destroy(enemyBullet);
         }
 			
 	}

@@ -12,10 +12,10 @@ public class EnemyBullet : MonoBehaviour {
 	    	// A missing key reads as 0, so there is no spread.
 	    	Range = PlayerPrefs.GetFloat ("EnemyBulletRandomRange");
 	        player = GameObject.FindGameObjectWithTag("Player").transform;
-			Vector3 target1 = new Vector3(player.position.x +  Random.Range(-Range, Range), player.position.y + Random.Range(-Range, Range), player.position.z + Random.Range(-Range, Range));
+			Vector3 aimPoint = new Vector3(player.position.x +  Random.Range(-Range, Range), player.position.y + Random.Range(-Range, Range), player.position.z + Random.Range(-Range, Range));
 	        // Nudges the bullet at most step * deltaTime toward a point up to Range off the player
 	        // on each axis; it does not turn it.
-	        transform.position = Vector3.MoveTowards(transform.position, target1, step * Time.deltaTime);
+	        transform.position = Vector3.MoveTowards(transform.position, aimPoint, step * Time.deltaTime);
 	        Destroy(gameObject, 10);
 	    }
 	    void  Update (){if (!(stopBullet)) {

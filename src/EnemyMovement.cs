@@ -17,8 +17,8 @@ public class EnemyMovement : MonoBehaviour
 	/// </summary>
 	public virtual void  Update ()
 	{
-		var a = this.transform.position - Target.transform.position;
-		if (a == new Vector3 (0,0,0)){
+		var offset = this.transform.position - Target.transform.position;
+		if (offset == new Vector3 (0,0,0)){
 			if (Equals(Target,Target1)) { 
 				this.transform.LookAt(Target2.transform);
 				Target = Target2;

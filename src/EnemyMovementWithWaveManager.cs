@@ -25,14 +25,14 @@ public class EnemyMovementWithWaveManager : MonoBehaviour
 	public virtual void  Update ()
 	{
 		
-		var a = this.transform.position - TargetSpawnPoint.transform.position;
-		if (a == new Vector3 (0,0,0)){
+		var offset = this.transform.position - TargetSpawnPoint.transform.position;
+		if (offset == new Vector3 (0,0,0)){
 			EnemyStatus = true;
 			if (RayPointRef != null) {
                 RayPointRef.SetActive(EnemyStatus);
 				LookTowardsRef.enabled = EnemyStatus;
 			}
-		} else if (a == new Vector3 (0,0,0) || EnemyStatus) {
+		} else if (offset == new Vector3 (0,0,0) || EnemyStatus) {
 			RayPointRef.SetActive(EnemyStatus);
 			LookTowardsRef.enabled = EnemyStatus;
 		} else {

@@ -33,11 +33,11 @@ public class PlayerHealth : MonoBehaviour
 
 	public void  ChangeHealthbarImage()
 	{
-			string health1 = health.ToString();
-			health1 = health1.Remove(health1.Length - 1);
-			if (health1.Length == 0)
-				health1 = "0";
-			this.healthBar.GetComponent<GUITexture>().texture = this.healthBarList[int.Parse(health1)];
+			string healthTens = health.ToString();
+			healthTens = healthTens.Remove(healthTens.Length - 1);
+			if (healthTens.Length == 0)
+				healthTens = "0";
+			this.healthBar.GetComponent<GUITexture>().texture = this.healthBarList[int.Parse(healthTens)];
 	}
 
 	public void  Damage(int damageAmount)
