@@ -210,8 +210,6 @@ public class Enemy : MonoBehaviour
 		looktowards.StopLooking();
 	
 	}
-
-	public void Main(){}
 }
 
 [System.Serializable]
@@ -316,8 +314,6 @@ public class EnemyAnimationController : MonoBehaviour
 			}
 		}
 	}
-
-	public void Main(){}
 }
 
 [System.Serializable]
@@ -389,7 +385,5 @@ public class EnemyRaycaster : MonoBehaviour
 	{
 		yield return new WaitForSeconds(2);
 	}
-
-	public void Main(){}
 	
 }

@@ -38,7 +38,4 @@ public class EnemyBullet : MonoBehaviour {
 	    void  DestroyBullet (){
 	        Destroy(gameObject);
 		}
-	    
-	    void Main (){
-		}
 }

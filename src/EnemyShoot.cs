@@ -1,8 +1,4 @@
 using UnityEngine;
    
 public class EnemyShoot : MonoBehaviour {
-   
-	public void Main() {
-
-	}
 }

@@ -53,5 +53,4 @@ public class GamePlayZoomController : MonoBehaviour {
             WeaponScript.aimPressed = !WeaponScript.aimPressed;
 		}
 	}
-	public void Main(){}
 }

@@ -20,6 +20,4 @@ public class LookTowards : MonoBehaviour {
 		this.gameObject.GetComponent<LookTowards>().enabled = false;
 		Debug.Log("Stopped");
 	}
-
-	public void Main(){}
 }

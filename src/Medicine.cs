@@ -14,6 +14,4 @@ public class Medicine : MonoBehaviour {
 			Destroy(this.gameObject);
 		}
 	}
-
-	public void Main(){}
 }

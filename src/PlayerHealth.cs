@@ -97,7 +97,4 @@ public class PlayerHealth : MonoBehaviour
 	}
 
 	public void PlayerDie(){}
-
-	public void Main(){}
-
 }

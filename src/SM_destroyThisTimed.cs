@@ -17,8 +17,4 @@ public class SM_destroyThisTimed : MonoBehaviour
     public virtual void Update()
     {
     }
-
-    public void Main()
-    {
-    }
 }

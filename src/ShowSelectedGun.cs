@@ -37,6 +37,4 @@ public class ShowSelectedGun : MonoBehaviour {
             this.GunDisplay.gameObject.transform.localScale = new Vector3(0.06051688f, 0.04009885f, 1.590164f);
 		}
 	}
-
-	public void Main(){}
 }

@@ -37,9 +37,4 @@ public class SniperScope : MonoBehaviour {
 	            }
 	        }
 		}
-		
-	    
-	    
-	    void Main (){
-		}
 }

@@ -10,6 +10,4 @@ public class TankDestroyed : MonoBehaviour {
 		body_1.renderer.material = mat;
 		body_2.renderer.material = mat;
 	}
-
-	public void Main(){}
 }

@@ -86,6 +86,4 @@ public class TouchButtons : MonoBehaviour
 		if (btn_type == "Change")
 			WeaponManager.changePressed = true;
 	}
-
-	public void Main(){}
 }

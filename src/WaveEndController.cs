@@ -33,8 +33,4 @@ public class WaveEndController : MonoBehaviour {
 	{	
 		Debug.Log("Unlciked");
 	}
-
-	public void Main() {
-
-	}
 }

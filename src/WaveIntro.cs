@@ -38,6 +38,4 @@ public class WaveIntro : MonoBehaviour {
 	public void Update () {
 	
 	}
-
-	public void Main(){}
 }

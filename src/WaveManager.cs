@@ -119,9 +119,4 @@ public class WaveManager : MonoBehaviour
 		if(WaveNum + 1 < TotalWaves)
 			NextWave();
 	}
-
-	public void Main()
-	{
-
-	}
 }
